@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CargaNivel : MonoBehaviour
 {
-    const string DIREC_LIBERINTOS = "Laberintos/";
+    const string DIREC_LABERINTOS = "Laberintos/";
     private string sLog;
     public static string LaberintoTxt { get; set; }
 
@@ -126,7 +126,7 @@ public class CargaNivel : MonoBehaviour
         var XCount = 0;
         var ZCount = 0;
 
-        var mapFile = Instantiate(Resources.Load(DIREC_LIBERINTOS + sResourceName)) as TextAsset;
+        var mapFile = Instantiate(Resources.Load(DIREC_LABERINTOS + sResourceName)) as TextAsset;
         var mapFileData = mapFile.text;
 
         if (mapFileData == null || mapFileData.Length == 0)
