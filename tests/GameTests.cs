@@ -7,11 +7,11 @@ using Xunit;
 
 // Global y la escena del stand-in son estaticos: las pruebas van una tras otra
 [Collection("Juego")]
-public class JobTests
+public class GameTests
 {
     private readonly StringWriter log = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         // Cada CargaNivel que empezo sigue suscrito: se parte sin ninguno
         typeof(Global).GetField("IsLevelLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
